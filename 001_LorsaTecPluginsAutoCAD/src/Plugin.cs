@@ -186,12 +186,12 @@ namespace LorsaTec.Plugins.AutoCAD
         // The following assumes the setup from above (PaletteSetStyles.ShowCloseButton | PaletteSetStyles.Snappable) for dock/float state handling
         switch (addinPosition.Dock)
         {
-          case DockPosition.left:
+          case DockPosition.Left:
             // Size is set before docking so the docked width comes from the saved value.
             PaletteSet.SetSize(new System.Drawing.Size((int)addinPosition.Width, (int)addinPosition.Height));
             PaletteSet.Dock = DockSides.Left;
             break;
-          case DockPosition.right:
+          case DockPosition.Right:
             PaletteSet.SetSize(new System.Drawing.Size((int)addinPosition.Width, (int)addinPosition.Height));
             PaletteSet.Dock = DockSides.Right;
             break;
@@ -210,15 +210,15 @@ namespace LorsaTec.Plugins.AutoCAD
           Conduit.SetAddinSettings(new AddinPosition(PaletteSet.Location.X, PaletteSet.Location.Y, PaletteSet.Size.Width, PaletteSet.Size.Height, PaletteSet.Visible));
           break;
         case DockSides.Left:
-          Conduit.SetAddinSettings(new AddinPosition(DockPosition.left, PaletteSet.Size.Width, PaletteSet.Size.Height, PaletteSet.Visible));
+          Conduit.SetAddinSettings(new AddinPosition(DockPosition.Left, PaletteSet.Size.Width, PaletteSet.Size.Height, PaletteSet.Visible));
           break;
         case DockSides.Right:
-          Conduit.SetAddinSettings(new AddinPosition(DockPosition.right, PaletteSet.Size.Width, PaletteSet.Size.Height, PaletteSet.Visible));
+          Conduit.SetAddinSettings(new AddinPosition(DockPosition.Right, PaletteSet.Size.Width, PaletteSet.Size.Height, PaletteSet.Visible));
           break;
         default:
           // Top, bottom and any other dock side are stored as left, since only left, right and
           // floating can be restored.
-          Conduit.SetAddinSettings(new AddinPosition(DockPosition.left, PaletteSet.Size.Width, PaletteSet.Size.Height, PaletteSet.Visible));
+          Conduit.SetAddinSettings(new AddinPosition(DockPosition.Left, PaletteSet.Size.Width, PaletteSet.Size.Height, PaletteSet.Visible));
           break;
       }
     }

@@ -404,7 +404,7 @@ namespace LorsaTec.Conduit
 			{
 				if (Generator == null)
 				{
-					Generator = new Generator(GeneratorCdnUrl, User);
+					Generator = new Generator(GeneratorUrl, User);
 				}
 				System.Collections.Generic.List<Course> list = await Client.GetCatalog(AppInfo.Name);
 				cancel.ThrowIfCancellationRequested();
@@ -441,7 +441,7 @@ namespace LorsaTec.Conduit
 			CurrentCourses = null;
 			User = null;
 			// Clears the page before closing, so no lesson keeps running in the hidden window.
-			WebBrowserWindow.Navigate(null);
+			WebBrowserWindow.Navigate((string)null);
 			WebBrowserWindow.Close();
 			AddinViewModel.ShowLogin();
 		}
@@ -490,7 +490,7 @@ namespace LorsaTec.Conduit
 					{
 						try
 						{
-							JObject tableOfContents = await Generator.GetTableOfContents(courseElement, rewrite: true);
+							JObject tableOfContents = await Generator.GetTableOfContents(courseElement, retry: true);
 							cancel.ThrowIfCancellationRequested();
 							// Expects an object at content.toc; if it is missing, the resulting
 							// exception becomes a placeholder entry.

@@ -30,7 +30,7 @@ namespace LorsaTec.Plugins.Navisworks
             {
                 Dock = DockStyle.Fill,
                 AutoSize = true,
-                Child = Plugin.Instance.Conduit.LorsatecAddin()
+                Child = Plugin.Instance.Conduit.GetAddin()
             };
 
             // force creation of the control

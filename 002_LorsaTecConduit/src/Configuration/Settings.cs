@@ -4,7 +4,7 @@ using System.IO;
 using System.Reflection;
 
 
-using LorsaTec.Util;
+using GeT.Util;
 
 
 namespace LorsaTec.Conduit.Configuration

@@ -8,7 +8,7 @@ namespace LorsaTec.Conduit.Configuration
     /// Read-only ServerUrl and UseLms come only from config files; the other properties can be
     /// changed and are written back when the shared configuration is saved.
     /// </summary>
-    internal class SharedPublicSection:
+    internal partial class SharedPublicSection:
         ConfigurationSection
     {
         [ConfigurationProperty("ServerUrl", IsRequired = false)]

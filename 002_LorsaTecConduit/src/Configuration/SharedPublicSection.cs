@@ -9,7 +9,7 @@ namespace LorsaTec.Conduit.Configuration
     /// <summary>
     /// Holds the stored settings version. It is required, so the section must carry one.
     /// </summary>
-    public class SharedPublicSection : System.Configuration.ConfigurationSection
+    internal partial class SharedPublicSection : System.Configuration.ConfigurationSection
     {
         /// <summary>
         /// Converted through VersionConfigurationConverter, so unparsable text reads as null.
