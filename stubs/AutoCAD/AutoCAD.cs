@@ -1,0 +1,122 @@
+// Plain stand-in for the AutoCAD .NET API (a host program, not rebuilt): only the types and members
+// that the AutoCAD plug-in uses, so that it builds and its code can run outside AutoCAD.
+using System;
+
+namespace Autodesk.AutoCAD.Runtime
+{
+    public interface IExtensionApplication
+    {
+        void Initialize();
+
+        void Terminate();
+    }
+
+    [Flags]
+    public enum CommandFlags
+    {
+        Modal = 0,
+        Session = 1
+    }
+
+    [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
+    public sealed class CommandMethodAttribute : Attribute
+    {
+        public CommandMethodAttribute(string groupName, string globalName, CommandFlags flags)
+            : this(groupName, globalName, null, flags, null, null, null)
+        {
+        }
+
+        public CommandMethodAttribute(string groupName, string globalName, string localizedNameId, CommandFlags flags, Type contextMenuExtensionType, string helpFileName, string helpTopic)
+        {
+            GroupName = groupName;
+            GlobalName = globalName;
+            LocalizedNameId = localizedNameId;
+            Flags = flags;
+            ContextMenuExtensionType = contextMenuExtensionType;
+            HelpFileName = helpFileName;
+            HelpTopic = helpTopic;
+        }
+
+        public string GroupName { get; }
+        public string GlobalName { get; }
+        public string LocalizedNameId { get; }
+        public CommandFlags Flags { get; }
+        public Type ContextMenuExtensionType { get; }
+        public string HelpFileName { get; }
+        public string HelpTopic { get; }
+    }
+}
+
+namespace Autodesk.AutoCAD.ApplicationServices
+{
+    public class CommandEventArgs : EventArgs
+    {
+        public CommandEventArgs(string globalCommandName)
+        {
+            GlobalCommandName = globalCommandName;
+        }
+
+        public string GlobalCommandName { get; }
+    }
+
+    public delegate void CommandEventHandler(object sender, CommandEventArgs e);
+
+    public class Document
+    {
+        public event CommandEventHandler CommandWillStart;
+
+        /// <summary>Raises CommandWillStart, as AutoCAD does when a command starts.</summary>
+        public void StartCommand(string globalCommandName)
+        {
+            CommandWillStart?.Invoke(this, new CommandEventArgs(globalCommandName));
+        }
+    }
+
+    public class DocumentCollectionEventArgs : EventArgs
+    {
+        public DocumentCollectionEventArgs(Document document)
+        {
+            Document = document;
+        }
+
+        public Document Document { get; }
+    }
+
+    public delegate void DocumentCollectionEventHandler(object sender, DocumentCollectionEventArgs e);
+
+    public class DocumentCollection
+    {
+        public event DocumentCollectionEventHandler DocumentCreated;
+
+        public Document MdiActiveDocument { get; private set; } = new Document();
+
+        /// <summary>Opens a new drawing, which becomes the active one.</summary>
+        public Document Add()
+        {
+            MdiActiveDocument = new Document();
+            DocumentCreated?.Invoke(this, new DocumentCollectionEventArgs(MdiActiveDocument));
+            return MdiActiveDocument;
+        }
+    }
+}
+
+namespace Autodesk.AutoCAD.ApplicationServices.Core
+{
+    public static class Application
+    {
+        public static Version Version { get; } = new Version(25, 0);
+
+        public static DocumentCollection DocumentManager { get; } = new DocumentCollection();
+    }
+}
+
+namespace Autodesk.AutoCAD.DatabaseServices
+{
+    public class HostApplicationServices
+    {
+        public static HostApplicationServices Current { get; } = new HostApplicationServices();
+
+        /// <summary>The product's registry key: plain AutoCAD (01) in English (409).</summary>
+        public string UserRegistryProductRootKey { get; } = @"Software\Autodesk\AutoCAD\R25.0\ACAD-8101:409";
+    }
+}
