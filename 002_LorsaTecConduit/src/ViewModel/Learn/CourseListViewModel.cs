@@ -76,8 +76,8 @@ namespace LorsaTec.Conduit.ViewModel.Learn
         /// <summary>
         /// Picks the deepest level, from 2 down to 0, whose visible count fits in maxItems, then
         /// opens one level above it. Example: with maxItems 20, if 30 topics are visible but only 8
-        /// lectures, depth drops to 1 and ExpandDepth(2) opens courses and lectures. If nothing
-        /// fits, depth stops at 0 and courses open to show their lectures.
+        /// lectures, depth drops to 0 and ExpandDepth(1) opens the courses to show the 8 lectures.
+        /// If nothing fits, depth stops at 0 and courses open to show their lectures.
         /// </summary>
         public void ExpandWidth(int maxItems)
         {
