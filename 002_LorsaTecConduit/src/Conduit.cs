@@ -200,6 +200,7 @@ namespace LorsaTec.Conduit
 			AddinViewModel = new AddinViewModel(this);
 			Addin = new AddinControl(AddinViewModel);
 			InitializeBrowserWindow();
+			Dispatcher.CurrentDispatcher.ShutdownStarted += Exit;
 		}
 
 		/// <summary>
