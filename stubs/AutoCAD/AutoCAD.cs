@@ -28,22 +28,7 @@ namespace Autodesk.AutoCAD.Runtime
 
         public CommandMethodAttribute(string groupName, string globalName, string localizedNameId, CommandFlags flags, Type contextMenuExtensionType, string helpFileName, string helpTopic)
         {
-            GroupName = groupName;
-            GlobalName = globalName;
-            LocalizedNameId = localizedNameId;
-            Flags = flags;
-            ContextMenuExtensionType = contextMenuExtensionType;
-            HelpFileName = helpFileName;
-            HelpTopic = helpTopic;
         }
-
-        public string GroupName { get; }
-        public string GlobalName { get; }
-        public string LocalizedNameId { get; }
-        public CommandFlags Flags { get; }
-        public Type ContextMenuExtensionType { get; }
-        public string HelpFileName { get; }
-        public string HelpTopic { get; }
     }
 }
 
@@ -64,12 +49,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
     public class Document
     {
         public event CommandEventHandler CommandWillStart;
-
-        /// <summary>Raises CommandWillStart, as AutoCAD does when a command starts.</summary>
-        public void StartCommand(string globalCommandName)
-        {
-            CommandWillStart?.Invoke(this, new CommandEventArgs(globalCommandName));
-        }
     }
 
     public class DocumentCollectionEventArgs : EventArgs
@@ -88,15 +67,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
     {
         public event DocumentCollectionEventHandler DocumentCreated;
 
-        public Document MdiActiveDocument { get; private set; } = new Document();
-
-        /// <summary>Opens a new drawing, which becomes the active one.</summary>
-        public Document Add()
-        {
-            MdiActiveDocument = new Document();
-            DocumentCreated?.Invoke(this, new DocumentCollectionEventArgs(MdiActiveDocument));
-            return MdiActiveDocument;
-        }
+        public Document MdiActiveDocument { get; } = new Document();
     }
 }
 

@@ -1,5 +1,5 @@
 // Plain stand-in for the AutoCAD .NET API's palette windows (a host program, not rebuilt): the
-// palette set keeps its state in memory and raises Load when first shown.
+// palette set keeps its state in memory and raises Load when first shown; Save is never raised.
 using System;
 using System.Drawing;
 
@@ -34,23 +34,18 @@ namespace Autodesk.AutoCAD.Windows
 
         public PaletteSet(string name, Guid id)
         {
-            Name = name;
-            Id = id;
         }
 
         public event PalettePersistEventHandler Load;
 
         public event PalettePersistEventHandler Save;
 
-        public string Name { get; }
-        public Guid Id { get; }
         public bool KeepFocus { get; set; }
         public PaletteSetStyles Style { get; set; }
         public Size MinimumSize { get; set; }
         public Size Size { get; private set; }
         public Point Location { get; private set; }
         public DockSides Dock { get; set; }
-        public object Content { get; private set; }
 
         public bool Visible
         {
@@ -68,7 +63,6 @@ namespace Autodesk.AutoCAD.Windows
 
         public void AddVisual(string name, System.Windows.Media.Visual control)
         {
-            Content = control;
         }
 
         public void InitializeFloatingPosition(System.Windows.Rect bounds)
@@ -81,12 +75,6 @@ namespace Autodesk.AutoCAD.Windows
         public void SetSize(Size size)
         {
             Size = size;
-        }
-
-        /// <summary>Raises Save, as AutoCAD does when it stores the palette's state.</summary>
-        public void SaveState()
-        {
-            Save?.Invoke(this, new PalettePersistEventArgs());
         }
     }
 }

@@ -67,11 +67,5 @@ namespace Autodesk.Windows
     public static class ComponentManager
     {
         public static event EventHandler<RibbonItemExecutedEventArgs> ItemExecuted;
-
-        /// <summary>Raises ItemExecuted, as the host's ribbon does when an item runs.</summary>
-        public static void ExecuteItem(string id)
-        {
-            ItemExecuted?.Invoke(null, new RibbonItemExecutedEventArgs { Item = new RibbonItem { Id = id } });
-        }
     }
 }

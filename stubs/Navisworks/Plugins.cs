@@ -37,12 +37,8 @@ namespace Autodesk.Navisworks.Api.Plugins
     {
         public DockPanePluginAttribute(int preferredWidth, int preferredHeight)
         {
-            PreferredWidth = preferredWidth;
-            PreferredHeight = preferredHeight;
         }
 
-        public int PreferredWidth { get; }
-        public int PreferredHeight { get; }
         public bool FixedSize { get; set; }
     }
 
@@ -51,10 +47,8 @@ namespace Autodesk.Navisworks.Api.Plugins
     {
         public AddInPluginAttribute(AddInLocation location)
         {
-            Location = location;
         }
 
-        public AddInLocation Location { get; }
         public bool CanToggle { get; set; }
         public bool LoadForCanExecute { get; set; }
         public CallCanExecute CallCanExecute { get; set; }

@@ -49,8 +49,6 @@ namespace GeT.Util.Net.Conduit
     public class VersionInfo
     {
         public Version Version { get; set; }
-
-        public string Url { get; set; }
     }
 
     public class Course

@@ -17,7 +17,7 @@ namespace GeT.Util.Net.Rest
             Token = token;
         }
 
-        public string Token { get; set; }
+        public string Token { get; }
     }
 
     public class SimpleClient
@@ -34,7 +34,7 @@ namespace GeT.Util.Net.Rest
 
         public TokenAuthenticator Authenticator { get; }
 
-        public string AuthenticationToken { get => Authenticator.Token; set => Authenticator.Token = value; }
+        public string AuthenticationToken => Authenticator.Token;
 
         /// <summary>
         /// Sends body as JSON (none when null) and returns the parsed answer, null when it is empty.

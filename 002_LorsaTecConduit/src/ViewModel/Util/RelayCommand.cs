@@ -4,25 +4,21 @@ using System.Windows.Input;
 namespace LorsaTec.Conduit.ViewModel.Util
 {
     /// <summary>
-    /// A command that runs the given action; it can run unless canExecute says otherwise.
+    /// A command that runs the given action; it can always run.
     /// </summary>
     public class RelayCommand : ICommand
     {
         private readonly Action<object> execute;
-        private readonly Predicate<object> canExecute;
 
-        public RelayCommand(Action<object> execute, Predicate<object> canExecute = null)
+        public RelayCommand(Action<object> execute)
         {
             this.execute = execute;
-            this.canExecute = canExecute;
         }
 
-        public event EventHandler CanExecuteChanged;
+        public event EventHandler CanExecuteChanged { add { } remove { } }
 
-        public bool CanExecute(object param) => canExecute == null || canExecute(param);
+        public bool CanExecute(object param) => true;
 
         public void Execute(object param) => execute(param);
-
-        public void RaiseCanExecuteChanged() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
     }
 }
