@@ -10,6 +10,7 @@ namespace mshtml;
 /// different member.
 /// </summary>
 [ComImport]
+[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 [TypeIdentifier]
 [Guid("3050F5DA-98B5-11CF-BB82-00AA00BDCE0B")]
 public interface IHTMLDOMNode

@@ -10,6 +10,7 @@ namespace mshtml;
 /// unchanged.
 /// </summary>
 [ComImport]
+[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 [TypeIdentifier]
 [Guid("3050F1FF-98B5-11CF-BB82-00AA00BDCE0B")]
 public interface IHTMLElement

@@ -14,6 +14,7 @@ namespace mshtml;
 [TypeIdentifier]
 [DefaultMember("item")]
 [ComImport]
+[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 [Guid("3050F21F-98B5-11CF-BB82-00AA00BDCE0B")]
 public interface IHTMLElementCollection : IEnumerable
 {
