@@ -23,18 +23,17 @@ namespace GeT.Util.Net.Rest
     public class SimpleClient
     {
         private static readonly HttpClient http = new HttpClient();
+        private readonly TokenAuthenticator authenticator;
 
         public SimpleClient(Uri baseUrl, TokenAuthenticator authenticator)
         {
             BaseUrl = baseUrl;
-            Authenticator = authenticator;
+            this.authenticator = authenticator;
         }
 
         public Uri BaseUrl { get; }
 
-        public TokenAuthenticator Authenticator { get; }
-
-        public string AuthenticationToken => Authenticator.Token;
+        public string AuthenticationToken => authenticator.Token;
 
         /// <summary>
         /// Sends body as JSON (none when null) and returns the parsed answer, null when it is empty.
