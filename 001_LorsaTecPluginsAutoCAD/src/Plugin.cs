@@ -36,10 +36,10 @@ namespace LorsaTec.Plugins.AutoCAD
     public static string GetApplicationName()
     {
       string inputString = HostApplicationServices.Current.UserRegistryProductRootKey;
-      // Group 2 is the two digits after the first hex digit and one more digit, and group 3 the
-      // three hex digits after the colon; a key that does not match yields empty groups and thus
-      // "unknown".
-      string pattern = @"ACAD-([0-9A-F])\d(\d{2}):([0-9A-F]{3})";
+      // Group 2 is the two hex digits after the first hex digit and one more digit, and group 3
+      // the three hex digits after the colon; a key that does not match yields empty groups and
+      // thus "unknown".
+      string pattern = @"ACAD-([0-9A-F])\d([0-9A-F]{2}):([0-9A-F]{3})";
       string code = Regex.Match(inputString, pattern).Groups[2].Value;
       switch (code)
       {
@@ -75,7 +75,7 @@ namespace LorsaTec.Plugins.AutoCAD
     public static string GetApplicationLanguage()
     {
       string inputString = HostApplicationServices.Current.UserRegistryProductRootKey;
-      string pattern = @"ACAD-([0-9A-F])\d(\d{2}):([0-9A-F]{3})";
+      string pattern = @"ACAD-([0-9A-F])\d([0-9A-F]{2}):([0-9A-F]{3})";
       string code = Regex.Match(inputString, pattern).Groups[3].Value;
       switch (code)
       {
@@ -125,16 +125,20 @@ namespace LorsaTec.Plugins.AutoCAD
       catch(System.Exception e)
       {
         // Only the message is shown; after Shutdown the constructor returns with Conduit null, so
-        // later calls through Conduit will fail.
+        // the commands and Plugin.Shutdown do nothing.
         MessageBox.Show(e.Message, "Could Not Initialize Plugin", MessageBoxButton.OK, MessageBoxImage.Error);
         System.Windows.Application.Current.Shutdown();
         return;
       }
 
       AcadApplication.DocumentManager.DocumentCreated += DocumentManager_DocumentCreated;
-      // Only the document active at load is hooked here; documents opened later are hooked through
-      // DocumentCreated.
-      AcadApplication.DocumentManager.MdiActiveDocument.CommandWillStart += CommandWillStartHandler;
+      // Only the document active at load, if a drawing is open, is hooked here; documents opened
+      // later are hooked through DocumentCreated.
+      Document activeDocument = AcadApplication.DocumentManager.MdiActiveDocument;
+      if (activeDocument != null)
+      {
+        activeDocument.CommandWillStart += CommandWillStartHandler;
+      }
       // A palette left visible in the previous session is reopened at startup.
       if (Conduit.GetAddinSettings().Visible)
       {
@@ -230,11 +234,15 @@ namespace LorsaTec.Plugins.AutoCAD
 
     public void Shutdown()
     {
-      Conduit.Shutdown();
+      Conduit?.Shutdown();
     }
 
     public void ShowAddin()
     {
+      if (Conduit == null)
+      {
+        return;
+      }
       // The palette is created lazily on first show, and only once, so handlers and
       // Conduit.Initialize run a single time.
       if (PaletteSet == null)
@@ -257,12 +265,12 @@ namespace LorsaTec.Plugins.AutoCAD
 
     public void ShowBrowser()
     {
-      Conduit.ShowBrowser();
+      Conduit?.ShowBrowser();
     }
 
     public void HideBrowser()
     {
-      Conduit.HideBrowser();
+      Conduit?.HideBrowser();
     }
 
   }
