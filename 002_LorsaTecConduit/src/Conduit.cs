@@ -119,7 +119,7 @@ namespace LorsaTec.Conduit
 			{
 				Settings.Instance.Shared.Public.UseLegacyBrowser = value;
 				Settings.Instance.SaveShared(true);
-				// Rebuilds the browser window at once so the new choice applies without a restart.
+				// Switches the browser window at once so the new choice applies without a restart.
 				InitializeBrowserWindow();
 			}
 		}
@@ -204,21 +204,21 @@ namespace LorsaTec.Conduit
 		}
 
 		/// <summary>
-		/// The first two continuations run only on success and the third only on failure; the two
-		/// success continuations run independently, so neither may rely on the other having
-		/// finished.
+		/// The wrapper script is downloaded once the LMS list is in, and the sign-in is shown only
+		/// once both are; a failure of either download shows its error instead.
 		/// </summary>
 		public void Initialize()
 		{
 			Task download = DownloadLmsList();
-			download.ContinueWith(delegate
+			Task downloadContentJs = download.ContinueWith(delegate
 			{
 				using (System.Net.WebClient webClient = new System.Net.WebClient())
 				{
 					ContentJs = webClient.DownloadString($"{WrapperUrl}/content.js");
 				}
 			}, TaskContinuationOptions.OnlyOnRanToCompletion);
-			download.ContinueWith(delegate
+			downloadContentJs.ContinueWith(t => AddinViewModel.ShowError(t.Exception.InnerException.Message), TaskContinuationOptions.OnlyOnFaulted);
+			downloadContentJs.ContinueWith(delegate
 			{
 				// Null when the saved id is not in the downloaded list.
 				CurrentLms = LmsList.Where((Lms lms) => lms.Id == Settings.Instance.Shared.Public.CurrentLms).FirstOrDefault();
@@ -241,7 +241,8 @@ namespace LorsaTec.Conduit
 
 		protected void InitializeBrowserWindow()
 		{
-			// Destroys the other window type, so only one kind of window exists at a time.
+			// Destroys the other window type, so only one kind of window exists at a time, and keeps
+			// a window of the chosen kind that already exists.
 			if (IsWebView2Available && !UseLegacyBrowser)
 			{
 				if (BrowserWindow != null)
@@ -249,7 +250,7 @@ namespace LorsaTec.Conduit
 					BrowserWindow.Destroy();
 					BrowserWindow = null;
 				}
-				WebViewWindow = new WebViewWindow(this, AppInfo.Icon);
+				WebViewWindow = WebViewWindow ?? new WebViewWindow(this, AppInfo.Icon);
 			}
 			else if (!IsWebView2Available || UseLegacyBrowser)
 			{
@@ -258,7 +259,7 @@ namespace LorsaTec.Conduit
 					WebViewWindow.Destroy();
 					WebViewWindow = null;
 				}
-				BrowserWindow = new BrowserWindow(this, AppInfo.Icon);
+				BrowserWindow = BrowserWindow ?? new BrowserWindow(this, AppInfo.Icon);
 			}
 		}
 
@@ -449,7 +450,7 @@ namespace LorsaTec.Conduit
 
 		internal IEnumerable<Course> GetAvailableCourses()
 		{
-			if (!HasUser)
+			if (!HasUser || Courses == null)
 			{
 				return Enumerable.Empty<Course>();
 			}

@@ -30,5 +30,16 @@ namespace LorsaTec.Tests
             Assert.Equal(lms, settings.Shared.Public.CurrentLms);
             Assert.Equal(reactive, settings.Separate.Public.ReactiveMode);
         }
+
+        [Fact]
+        public void ALoginKeepsItsTokenExpiry()
+        {
+            var login = new LoginElement("anna", "token");
+            Assert.Equal(DateTime.MinValue, login.TokenExpiry);
+
+            var expiry = new DateTime(2027, 1, 2, 3, 4, 5, 678);
+            login.TokenExpiry = expiry;
+            Assert.Equal(expiry, login.TokenExpiry);
+        }
     }
 }

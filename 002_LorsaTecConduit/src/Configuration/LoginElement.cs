@@ -29,6 +29,6 @@ namespace LorsaTec.Conduit.Configuration
         public bool StaySignedIn { get { return !string.IsNullOrEmpty((string)base["Token"]); } }
 
         [ConfigurationProperty("TokenExpiry", IsRequired = false)]
-        public DateTime TokenExpiry { get => DateTime.Parse((string)base["TokenExpiry"]); set => base["TokenExpiry"] = value.ToString(); }
+        public DateTime TokenExpiry { get => (DateTime)base["TokenExpiry"]; set => base["TokenExpiry"] = value; }
     }
 }

@@ -113,9 +113,11 @@ namespace LorsaTec.Conduit.Configuration
             // add section if it does not already exist
             if (SeparateConfiguration.SectionGroups["Separate"] == null)
             {
-                // Adding the group on first use means Separate never returns null, even with no
-                // user file on disk.
+                // Adding the group and its sections on first use means Separate and its sections
+                // never return null, even with no user file on disk.
                 SeparateConfiguration.SectionGroups.Add("Separate", new SeparateSectionGroup());
+                AddUserSection(SeparateConfiguration.SectionGroups["Separate"], "Public", new SeparatePublicSection());
+                AddUserSection(SeparateConfiguration.SectionGroups["Separate"], "Protected", new SeparateProtectedSection());
             }
         }
 
@@ -127,7 +129,19 @@ namespace LorsaTec.Conduit.Configuration
             if (SharedConfiguration.SectionGroups["Shared"] == null)
             {
                 SharedConfiguration.SectionGroups.Add("Shared", new SharedSectionGroup());
+                AddUserSection(SharedConfiguration.SectionGroups["Shared"], "Public", new SharedPublicSection());
+                AddUserSection(SharedConfiguration.SectionGroups["Shared"], "Protected", new SharedProtectedSection());
             }
+        }
+
+        /// <summary>
+        /// A section added here is declared in the per-user file, which only a section that allows
+        /// user-level definition may be.
+        /// </summary>
+        private static void AddUserSection(ConfigurationSectionGroup group, string name, ConfigurationSection section)
+        {
+            section.SectionInformation.AllowExeDefinition = ConfigurationAllowExeDefinition.MachineToLocalUser;
+            group.Sections.Add(name, section);
         }
 
         /// <summary>

@@ -64,10 +64,14 @@ namespace LorsaTec.Conduit.Learn
             }
             int i;
             // A leading numeric part is dropped as an ordering prefix, so the example continues
-            // with autocad, 2d, basics.
+            // with autocad, 2d, basics; a name that was only the prefix returns the fallback.
             if (int.TryParse(split[0], out i))
             {
                 split.RemoveAt(0);
+                if (split.Count <= 0)
+                {
+                    return fallback;
+                }
             }
 
             split = split.Select((s) =>
