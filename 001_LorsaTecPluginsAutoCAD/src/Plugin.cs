@@ -127,7 +127,7 @@ namespace LorsaTec.Plugins.AutoCAD
         // Only the message is shown; after Shutdown the constructor returns with Conduit null, so
         // the commands and Plugin.Shutdown do nothing.
         MessageBox.Show(e.Message, "Could Not Initialize Plugin", MessageBoxButton.OK, MessageBoxImage.Error);
-        System.Windows.Application.Current.Shutdown();
+        System.Windows.Application.Current?.Shutdown();
         return;
       }
 

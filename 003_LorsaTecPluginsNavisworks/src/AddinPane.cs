@@ -15,6 +15,8 @@ namespace LorsaTec.Plugins.Navisworks
     [DockPanePlugin(300, 600, FixedSize = false)]
     class AddinPane : DockPanePlugin
     {
+        private EventHandler<Autodesk.Windows.RibbonItemExecutedEventArgs> itemExecuted;
+
         /// <summary>
         /// Create and return a wrapped instance of the conduit
         /// </summary>
@@ -23,14 +25,14 @@ namespace LorsaTec.Plugins.Navisworks
         {
             // The conduit must be initialized before its WPF root is requested below, since the
             // hosted child comes from the same conduit.
-            Plugin.Instance.Conduit.Initialize();
+            Plugin.Instance.Conduit?.Initialize();
 
             // create an ElementHost to host the WPF UI into the WinForms pane
             var windowsFormsHost = new ElementHost
             {
                 Dock = DockStyle.Fill,
                 AutoSize = true,
-                Child = Plugin.Instance.Conduit.GetAddin()
+                Child = Plugin.Instance.Conduit?.GetAddin()
             };
 
             // force creation of the control
@@ -38,13 +40,13 @@ namespace LorsaTec.Plugins.Navisworks
 
             // capture command execution when triggered from within the application and
             // pass the command to the conduit for processing
-            Autodesk.Windows.ComponentManager.ItemExecuted += (sender, e) =>
+            Autodesk.Windows.ComponentManager.ItemExecuted += itemExecuted = (sender, e) =>
             {
                 // Ribbon items can carry a null Id; only non-null ids are forwarded to the
                 // conduit.
                 string commandId = e.Item.Id;
                 if (commandId != null)
-                    Plugin.Instance.Conduit.ProcessApplicationCommand(commandId);
+                    Plugin.Instance.Conduit?.ProcessApplicationCommand(commandId);
             };
 
             // The ElementHost is returned as the pane control; the host later hands this same
@@ -59,7 +61,8 @@ namespace LorsaTec.Plugins.Navisworks
         public override void DestroyControlPane(Control pane)
         {
             // Disposing the host also disposes its hosted WPF child; the ItemExecuted handler
-            // added at creation stays subscribed.
+            // added at creation is removed, so a pane created again adds only its own.
+            Autodesk.Windows.ComponentManager.ItemExecuted -= itemExecuted;
             pane.Dispose();
         }
 

@@ -87,11 +87,11 @@ namespace LorsaTec.Plugins.Navisworks
             }
             catch (InitializationError e)
             {
-                // On an initialization error Conduit stays null, and callers such as
-                // CreateControlPane would fail on it.
+                // On an initialization error Conduit stays null, and the pane then stays empty.
                 MessageBox.Show(e.Message, "Could Not Initialize Plugin", MessageBoxButton.OK, MessageBoxImage.Error);
-                // Shuts down the current WPF application after reporting the error.
-                System.Windows.Application.Current.Shutdown();
+                // Shuts down the current WPF application, if the host runs one, after reporting the
+                // error.
+                System.Windows.Application.Current?.Shutdown();
             }
         }
     }
