@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Configuration;
-using System.Security.Cryptography.X509Certificates;
-using System.Windows.Markup;
 
 namespace LorsaTec.Conduit.Configuration
 {
