@@ -195,7 +195,7 @@ namespace LorsaTec.Conduit
 			}
 			ServerUrl = new Uri(Settings.Instance.Shared.Public.ServerUrl);
 			GeneratorUrl = new Uri(Settings.Instance.Shared.Protected.GeneratorUrl);
-			GeneratorCdnUrl = new Uri(Settings.Instance.Shared.Protected.GeneratorCndUrl);
+			GeneratorCdnUrl = new Uri(Settings.Instance.Shared.Protected.GeneratorCdnUrl);
 			WrapperUrl = new Uri(Settings.Instance.Shared.Protected.WrapperUrl);
 			AddinViewModel = new AddinViewModel(this);
 			Addin = new AddinControl(AddinViewModel);

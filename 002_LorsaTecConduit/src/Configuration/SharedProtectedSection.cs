@@ -11,7 +11,7 @@ namespace LorsaTec.Conduit.Configuration
         [ConfigurationProperty("GeneratorUrl", IsRequired = false)]
         public string GeneratorUrl { get { return (string)base["GeneratorUrl"]; } }
         [ConfigurationProperty("GeneratorCndUrl", IsRequired = false)]
-        public string GeneratorCndUrl { get { return (string)base["GeneratorCndUrl"]; } }
+        public string GeneratorCdnUrl { get { return (string)base["GeneratorCndUrl"]; } }
         [ConfigurationProperty("WrapperUrl", IsRequired = false)]
         public string WrapperUrl { get { return (string)base["WrapperUrl"]; } }
     }

@@ -12,10 +12,8 @@ namespace LorsaTec.Conduit.Configuration
     {
         public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
         {
-            // If TryParse fails, it sets result to null, so bad or missing text gives null and not
-            // 0.0.0.0.
-            var result = new Version(0, 0, 0, 0);
-            Version.TryParse((string)value, out result);
+            // If TryParse fails, it sets result to null, so bad or missing text gives null.
+            Version.TryParse((string)value, out Version result);
 
             return result;
         }
