@@ -54,11 +54,11 @@ namespace LorsaTec.Conduit
 					key.SetValue(processName, 11001, RegistryValueKind.DWord);
 				}
 			}
-			using (RegistryKey key2 = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Internet Explorer\\Main\\FeatureControl\\FEATURE_WEBOC_POPUPMANAGEMENT", RegistryKeyPermissionCheck.ReadWriteSubTree))
+			using (RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Internet Explorer\\Main\\FeatureControl\\FEATURE_WEBOC_POPUPMANAGEMENT", RegistryKeyPermissionCheck.ReadWriteSubTree))
 			{
-				if (key2.GetValue(processName) == null)
+				if (key.GetValue(processName) == null)
 				{
-					key2.SetValue(processName, 0, RegistryValueKind.DWord);
+					key.SetValue(processName, 0, RegistryValueKind.DWord);
 				}
 			}
 		}
@@ -96,18 +96,7 @@ namespace LorsaTec.Conduit
 		/// Prefers the WebView2 window and falls back to the legacy one; InitializeBrowserWindow
 		/// creates one of them during construction.
 		/// </summary>
-		private WebBrowserWindow WebBrowserWindow
-		{
-			get
-			{
-				WebBrowserWindow webViewWindow = WebViewWindow;
-				if (webViewWindow == null)
-				{
-					webViewWindow = BrowserWindow;
-				}
-				return webViewWindow;
-			}
-		}
+		private WebBrowserWindow WebBrowserWindow => (WebBrowserWindow)WebViewWindow ?? BrowserWindow;
 
 		public bool UseLegacyBrowser
 		{
@@ -332,16 +321,8 @@ namespace LorsaTec.Conduit
 		internal async Task RequestAccessCode(string emailAddress)
 		{
 			var conduit = new GeT.Util.Net.Conduit.Conduit(new SimpleClient(ServerUrl, new TokenAuthenticator("")));
-
-			try
-			{
-				await conduit.RequestAccessCode(CurrentLms.Name, emailAddress);
-				AddinViewModel.ShowSubmitAccessCode();
-			}
-			catch (Exception)
-			{
-				throw;
-			}
+			await conduit.RequestAccessCode(CurrentLms.Name, emailAddress);
+			AddinViewModel.ShowSubmitAccessCode();
 		}
 
 
@@ -408,7 +389,7 @@ namespace LorsaTec.Conduit
 				{
 					Generator = new Generator(GeneratorUrl, User);
 				}
-				System.Collections.Generic.List<Course> list = await Client.GetCatalog(AppInfo.Name);
+				List<Course> list = await Client.GetCatalog(AppInfo.Name);
 				cancel.ThrowIfCancellationRequested();
 				// Sorted by application name, versions, course name, then languages.
 				Courses = list.OrderBy((Course p) => p.ApplicationName).ThenBy((Course p) => p.ApplicationVersions).ThenBy((Course p) => p.Name)
@@ -419,9 +400,9 @@ namespace LorsaTec.Conduit
 			catch (System.OperationCanceledException)
 			{
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
-				AddinViewModel.ShowError(ex2.Message);
+				AddinViewModel.ShowError(ex.Message);
 			}
 		}
 
@@ -470,51 +451,50 @@ namespace LorsaTec.Conduit
 			try
 			{
 				List<Learn.Course> courses = new List<Learn.Course>();
-				foreach (Course courseElement in Courses)
+				foreach (Course course in Courses)
 				{
-					CourseElement courseOverride = Settings.Instance.Separate.Public.Courses.Get(courseElement.Id);
+					CourseElement courseOverride = Settings.Instance.Separate.Public.Courses.Get(course.Id);
 					if (courseOverride != null && courseOverride.Visibility == CourseVisibility.Hide)
 					{
 						continue;
 					}
 					if (courseOverride == null || courseOverride.Visibility != CourseVisibility.Show)
 					{
-						if (!courseElement.CheckVersion(AppInfo.Version))
+						if (!course.CheckVersion(AppInfo.Version))
 						{
 							continue;
 						}
-						if (!courseElement.CheckLanguage(AppInfo.Language))
+						if (!course.CheckLanguage(AppInfo.Language))
 						{
 							continue;
 						}
 					}
-					if (courseElement.HasAccess)
+					if (course.HasAccess)
 					{
 						try
 						{
-							JObject tableOfContents = await Generator.GetTableOfContents(courseElement, retry: true);
+							JObject tableOfContents = await Generator.GetTableOfContents(course, retry: true);
 							cancel.ThrowIfCancellationRequested();
 							// Expects an object at content.toc; if it is missing, the resulting
 							// exception becomes a placeholder entry.
-							LorsaTec.Conduit.Learn.Course parsed = LorsaTec.Conduit.Learn.Course.Parse((JObject)((JObject)tableOfContents["content"])["toc"]);
-							courses.Add(parsed);
+							courses.Add(Learn.Course.Parse((JObject)((JObject)tableOfContents["content"])["toc"]));
 						}
 						catch (System.OperationCanceledException)
 						{
 							return;
 						}
-						catch (Exception ex4)
+						catch (Exception ex)
 						{
-							LorsaTec.Conduit.Learn.Course exceptional = LorsaTec.Conduit.Learn.Course.Create(courseElement.Name);
-							exceptional.Issue = ex4.Message;
-							courses.Add(exceptional);
+							Learn.Course placeholder = Learn.Course.Create(course.Name);
+							placeholder.Issue = ex.Message;
+							courses.Add(placeholder);
 						}
 					}
 					else
 					{
-						LorsaTec.Conduit.Learn.Course exceptional2 = LorsaTec.Conduit.Learn.Course.Create(courseElement.Name);
-						exceptional2.Issue = "Not available in Catalog or Enrolled";
-						courses.Add(exceptional2);
+						Learn.Course placeholder = Learn.Course.Create(course.Name);
+						placeholder.Issue = "Not available in Catalog or Enrolled";
+						courses.Add(placeholder);
 					}
 				}
 				CurrentCourses = courses;
@@ -601,7 +581,7 @@ namespace LorsaTec.Conduit
 			// A null url shows the window with its current page.
 			if (url != null)
 			{
-				this.WebBrowserWindow.Navigate(url);
+				WebBrowserWindow.Navigate(url);
 			}
 			WebBrowserWindow.Show();
 			WebBrowserWindow.Activate();
@@ -653,7 +633,7 @@ namespace LorsaTec.Conduit
 			// A slide opened directly has an empty tile position.
 			content = content.Replace("<^~:tilePosition:~^>", "");
 			// Runs on the window's own thread, since callers may be on another.
-			WebBrowserWindow.Dispatcher.Invoke((Action)delegate
+			WebBrowserWindow.Dispatcher.Invoke(delegate
 			{
 				WebBrowserWindow.Show();
 				WebBrowserWindow.Activate();
@@ -674,7 +654,7 @@ namespace LorsaTec.Conduit
 				return;
 			}
 			content = content.Replace("<^~:tilePosition:~^>", "" + tile.Position);
-			WebBrowserWindow.Dispatcher.Invoke((Action)delegate
+			WebBrowserWindow.Dispatcher.Invoke(delegate
 			{
 				WebBrowserWindow.Show();
 				WebBrowserWindow.Activate();
@@ -722,10 +702,10 @@ namespace LorsaTec.Conduit
 				return;
 			}
 			commandName = SanitizeCommand(commandName);
-			string accessKeyIndexer = "CMD:" + commandName;
+			string filter = "CMD:" + commandName;
 			if (AddinViewModel.ReactiveMode)
 			{
-				AddinViewModel.Filter = accessKeyIndexer;
+				AddinViewModel.Filter = filter;
 				ViewModel.Learn.CourseListViewModel courseListViewModel = AddinViewModel.Contents as ViewModel.Learn.CourseListViewModel;
 				if (courseListViewModel != null)
 				{
