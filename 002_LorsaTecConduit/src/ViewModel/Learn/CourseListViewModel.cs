@@ -3,10 +3,6 @@ using LorsaTec.Conduit.ViewModel.Util;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using System.Reflection.Emit;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Documents;
 using System.Windows.Input;
 
 namespace LorsaTec.Conduit.ViewModel.Learn
@@ -49,8 +45,8 @@ namespace LorsaTec.Conduit.ViewModel.Learn
         public ICommand ExpandAllCommand { get { return expandAllCommand ?? (expandAllCommand = new RelayCommand(param => ExpandAll())); } }
         public ICommand CollapseAllCommand { get { return collapseAllCommand ?? (collapseAllCommand = new RelayCommand(param => CollapseAll())); } }
 
-        public RelayCommand expandAllCommand;
-        public RelayCommand collapseAllCommand;
+        private RelayCommand expandAllCommand;
+        private RelayCommand collapseAllCommand;
 
         public void ExpandAll()
         {
@@ -230,7 +226,7 @@ namespace LorsaTec.Conduit.ViewModel.Learn
             CourseList = courseList;
             Course = course;
             Lectures = new ObservableCollection<LectureViewModel>(course.Lectures.Select(l => new LectureViewModel(this, l)));
-            LessonItemCount = Lectures.Sum(topic => topic.LessonItemCount);
+            LessonItemCount = Lectures.Sum(lecture => lecture.LessonItemCount);
             VisibleLessonItemCount = LessonItemCount;
         }
         public int LessonItemCount { get; }
@@ -248,7 +244,7 @@ namespace LorsaTec.Conduit.ViewModel.Learn
         public bool IsVisible{ get{ return VisibleLessonItemCount > 0; } }
         protected void UpdateVisible()
         {
-            VisibleLessonItemCount = Lectures.Sum(topic => topic.VisibleLessonItemCount);
+            VisibleLessonItemCount = Lectures.Sum(lecture => lecture.VisibleLessonItemCount);
         }
 
         bool isExpanded = false;
