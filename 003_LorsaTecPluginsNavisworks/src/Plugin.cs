@@ -28,7 +28,7 @@ namespace LorsaTec.Plugins.Navisworks
         /// <summary>
         /// Parse the language code format into the three letter language code
         /// </summary>
-        public static string LorsatecApplicationLanguage(string languageCode)
+        public static string GetApplicationLanguage(string languageCode)
         {
             // Maps the host's culture name to the code the conduit expects; cultures not listed
             // here fall through to "unknown".
@@ -77,7 +77,7 @@ namespace LorsaTec.Plugins.Navisworks
             ApplicationInfo applicationInfo = new ApplicationInfo(
                 "Navisworks",
                 Autodesk.Navisworks.Api.Application.Version.RuntimeMajor.ToString(),
-                LorsatecApplicationLanguage(Autodesk.Navisworks.Api.Application.Version.RuntimeLanguage),
+                GetApplicationLanguage(Autodesk.Navisworks.Api.Application.Version.RuntimeLanguage),
                 null
             );
 

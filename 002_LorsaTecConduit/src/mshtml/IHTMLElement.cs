@@ -24,7 +24,7 @@ public interface IHTMLElement
 	void setAttribute([MarshalAs(UnmanagedType.BStr)][In] string strAttributeName, [MarshalAs(UnmanagedType.Struct)][In] object AttributeValue, [In] int lFlags = 1);
 
 	/// <summary>
-	/// Getter and setter share one DispId, as a COM property lorsatec and put pair.
+	/// Getter and setter share one DispId, as a COM property get and put pair.
 	/// </summary>
 	[DispId(-2147417086)]
 	string innerHTML
