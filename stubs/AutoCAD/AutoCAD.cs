@@ -36,11 +36,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
 {
     public class CommandEventArgs : EventArgs
     {
-        public CommandEventArgs(string globalCommandName)
-        {
-            GlobalCommandName = globalCommandName;
-        }
-
         public string GlobalCommandName { get; }
     }
 
@@ -53,11 +48,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
 
     public class DocumentCollectionEventArgs : EventArgs
     {
-        public DocumentCollectionEventArgs(Document document)
-        {
-            Document = document;
-        }
-
         public Document Document { get; }
     }
 
